@@ -36,7 +36,7 @@ namespace CynoTia
                 if (fileTrack != null)
                 {
                     Song song = new Song(fileTrack);
-                    ListViewItem item = new ListViewItem(new string[] { song.songName, song.songArtist, song.songAlbum }, int.Parse(song.Rating) / 20);
+                    ListViewItem item = new ListViewItem(new string[] { song.songName, song.songArtist, song.songAlbum }, fileTrack.Rating / 20);
                     item.Tag = song;
                     listViewSongs.Items.Add(item);
                 }

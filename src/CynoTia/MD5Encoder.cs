@@ -8,12 +8,13 @@ namespace CynoTia
         // The MD5 of the text's UTF-8 bytes as 32 hex digits
         public static string CalculateMD5Hash(string input)
         {
-            MD5 md5 = MD5.Create();
-            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(input));
             StringBuilder sb = new StringBuilder();
-            foreach (byte b in hash)
+            using (MD5 md5 = MD5.Create())
             {
-                sb.Append(b.ToString("X2"));
+                foreach (byte b in md5.ComputeHash(Encoding.UTF8.GetBytes(input)))
+                {
+                    sb.Append(b.ToString("X2"));
+                }
             }
             return sb.ToString();
         }

@@ -31,10 +31,9 @@ namespace CynoTia
 
         public static void IncrementCounter(eCounterType counterType)
         {
-            int count = int.Parse(GetKeyByType(counterType)) + 1;
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(keyPath))
             {
-                key.SetValue(counterType.ToString(), count);
+                key.SetValue(counterType.ToString(), (int)key.GetValue(counterType.ToString(), 0) + 1);
             }
         }
     }
