@@ -105,10 +105,11 @@ namespace CynoTia
         }
 
         [Fact]
-        public void GetLyricsRequestXml_keeps_ampersands_as_text_and_reads_a_null_genre_or_play_count_as_empty()
+        public void GetLyricsRequestXml_keeps_ampersands_and_angle_brackets_as_text_and_reads_a_null_genre_or_play_count_as_empty()
         {
-            XmlDocument request = XMLUtils.GetLyricsRequestXml("Rock & Roll", "Led Zeppelin", "IV", "4", "1971", "V", "8", "1", "1", "It's been a long time", null, "60", null);
+            XmlDocument request = XMLUtils.GetLyricsRequestXml("Rock & Roll", "Led Zeppelin", "<Untitled>", "4", "1971", "V", "8", "1", "1", "It's been a long time", null, "60", null);
             Assert.Equal("Rock & Roll", request.SelectSingleNode("/SongData/SongName").InnerText);
+            Assert.Equal("<Untitled>", request.SelectSingleNode("/SongData/SongAlbum").InnerText);
             Assert.Equal(string.Empty, request.SelectSingleNode("/SongData/Genre").InnerText);
             Assert.Equal(string.Empty, request.SelectSingleNode("/SongData/PlayCount").InnerText);
             Assert.Equal("60", request.SelectSingleNode("/SongData/Rating").InnerText);

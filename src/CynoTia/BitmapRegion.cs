@@ -24,8 +24,10 @@ namespace CynoTia
 
             // A background image that is not a Bitmap gives null here and the pixel scan throws.
             Bitmap controlBackground = i_Control.BackgroundImage as Bitmap;
-            GraphicsPath gp = CalculateGraphicsPath(controlBackground);
-            i_Control.Region = new Region(gp);
+            using (GraphicsPath gp = CalculateGraphicsPath(controlBackground))
+            {
+                i_Control.Region = new Region(gp);
+            }
         }
         
         private static GraphicsPath CalculateGraphicsPath(Bitmap i_Bitmap)

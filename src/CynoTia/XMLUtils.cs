@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Management;
+using System.Security;
 using System.Security.Cryptography;
 using System.Text;
 using Microsoft.Win32;
@@ -20,21 +21,20 @@ namespace CynoTia
                 PlayCount = string.Empty;
             }
             System.Xml.XmlDocument oRetValue = new System.Xml.XmlDocument();
-            StringBuilder strXml = new StringBuilder("<SongData><SongName>" + SongName + "</SongName>" +
-                                                        "<SongArtist >" + SongArtist + "</SongArtist>" +
-                                                        "<SongAlbum>" + SongAlbum + "</SongAlbum >" +
-                                                        "<SongNumber>" + SongNumber + "</SongNumber>" + 
-                                                        "<SongYear>" + SongYear + "</SongYear >" + 
-                                                        "<verifier>" + verifier + "</verifier >"+
-                                                        "<TrackCount>" + TrackCount + "</TrackCount >" + 
-                                                        "<DiscNumber>" + DiscNumber + "</DiscNumber >" + 
-                                                        "<DiscCount>" + DiscCount + "</DiscCount >" +
-                                                        "<LyricsOrChords>" + LyricsOrChords + "</LyricsOrChords >" + 
-                                                        "<Genre>" + genre.ToString () + "</Genre>" + 
-                                                        "<Rating>" + Rating.ToString() + "</Rating>" + 
-                                                        "<PlayCount>" + PlayCount + "</PlayCount>" + 
+            StringBuilder strXml = new StringBuilder("<SongData><SongName>" + SecurityElement.Escape(SongName) + "</SongName>" +
+                                                        "<SongArtist >" + SecurityElement.Escape(SongArtist) + "</SongArtist>" +
+                                                        "<SongAlbum>" + SecurityElement.Escape(SongAlbum) + "</SongAlbum >" +
+                                                        "<SongNumber>" + SecurityElement.Escape(SongNumber) + "</SongNumber>" + 
+                                                        "<SongYear>" + SecurityElement.Escape(SongYear) + "</SongYear >" + 
+                                                        "<verifier>" + SecurityElement.Escape(verifier) + "</verifier >"+
+                                                        "<TrackCount>" + SecurityElement.Escape(TrackCount) + "</TrackCount >" + 
+                                                        "<DiscNumber>" + SecurityElement.Escape(DiscNumber) + "</DiscNumber >" + 
+                                                        "<DiscCount>" + SecurityElement.Escape(DiscCount) + "</DiscCount >" +
+                                                        "<LyricsOrChords>" + SecurityElement.Escape(LyricsOrChords) + "</LyricsOrChords >" + 
+                                                        "<Genre>" + SecurityElement.Escape(genre.ToString ()) + "</Genre>" + 
+                                                        "<Rating>" + SecurityElement.Escape(Rating.ToString()) + "</Rating>" + 
+                                                        "<PlayCount>" + SecurityElement.Escape(PlayCount) + "</PlayCount>" + 
                                                    "</SongData>");
-            strXml = strXml.Replace("&", "&amp;");
             oRetValue.LoadXml(strXml.ToString());
             return oRetValue;
         }
@@ -76,6 +76,7 @@ namespace CynoTia
                     {
                         MACAddress = objMO["MacAddress"].ToString();
                     }
+                    objMO.Dispose();
                 }
                 return MACAddress;
 
@@ -83,6 +84,11 @@ namespace CynoTia
             catch (Exception)
             {
                 return string.Empty;
+            }
+            finally
+            {
+                if (objMOC != null) objMOC.Dispose();
+                if (objMOS != null) objMOS.Dispose();
             }
         }   
 
