@@ -12,7 +12,7 @@ namespace CynoTia
         [STAThread]
         static void Main()
         {
-            LyricsXpertConstants.ls = new LyricsService.Service1();
+            LyricsXpertConstants.lyricsService = new LyricsService.Service1();
             if (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "he")
             {
                 ClassLanguage.Language = eLanguage.Hebrew;

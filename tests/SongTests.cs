@@ -33,7 +33,7 @@ namespace CynoTia
         // The upload sends the request to its own file of the service and counts its own counter only
         private static void AssertUpload(Action<Song> upload, string kind, RegistryHelper.eCounterType counter, string otherKind, RegistryHelper.eCounterType otherCounter)
         {
-            LyricsXpertConstants.ls = new Service1();
+            LyricsXpertConstants.lyricsService = new Service1();
             int sent = Received(kind).Length, otherSent = Received(otherKind).Length;
             int count = Count(counter), otherCount = Count(otherCounter);
 
@@ -62,13 +62,13 @@ namespace CynoTia
         {
             Song song = new Song(new FileTrack(Yesterday));
             int lyricsCount = Count(RegistryHelper.eCounterType.InsertedLyricsByUser), chordsCount = Count(RegistryHelper.eCounterType.InsertedChordsByUser);
-            LyricsXpertConstants.ls = null;
+            LyricsXpertConstants.lyricsService = null;
             song.updateLyricsDB();
             song.updateChordsDB();
             Assert.Equal(lyricsCount, Count(RegistryHelper.eCounterType.InsertedLyricsByUser));
             Assert.Equal(chordsCount, Count(RegistryHelper.eCounterType.InsertedChordsByUser));
 
-            LyricsXpertConstants.ls = new Service1();
+            LyricsXpertConstants.lyricsService = new Service1();
             song.songName = string.Empty;
             Assert.Throws<ArgumentOutOfRangeException>(() => song.updateLyricsDB());
             song.songName = "Yesterday";
@@ -94,12 +94,12 @@ namespace CynoTia
             Assert.Equal("3: Beatles | Yesterday | Help | 13 | 14 | 1 | 2 | 1965 | 80<BR>", songData.ToString("3"));
 
             songData.playList = songData.ToString("1") + songData.ToString("2");
-            LyricsXpertConstants.ls = new Service1();
+            LyricsXpertConstants.lyricsService = new Service1();
             int songs = Received("songs").Length;
             songData.SendFoundThread();
             Assert.Equal(songData.playList, Received("songs")[songs]);
 
-            LyricsXpertConstants.ls = null;
+            LyricsXpertConstants.lyricsService = null;
             songData.SendFoundThread();
             Assert.Equal(songs + 1, Received("songs").Length);
         }

@@ -64,7 +64,7 @@ namespace CynoTia
         {
             try
             {
-                LyricsXpertConstants.ls.SaveSongs(playList);
+                LyricsXpertConstants.lyricsService.SaveSongs(playList);
 
             }
             catch (Exception)

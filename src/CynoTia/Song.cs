@@ -58,7 +58,7 @@ namespace CynoTia
             {
                 System.Xml.XmlDocument xmlDoc = XMLUtils.GetLyricsRequestXml(this.songName, this.songArtist, this.songAlbum, this.SongNumber,
                     this.SongYear, code, this.TrackCount, this.DiscNumber, this.DiscCount, this.lyricsOrChords, this.Genre, this.Rating, this.PlayCount);
-                LyricsXpertConstants.ls.UpdateLyricsSec(xmlDoc);
+                LyricsXpertConstants.lyricsService.UpdateLyricsSec(xmlDoc);
                 // The counter moves only after the upload call returns. Any failure above is
                 // swallowed and is not counted.
                 RegistryHelper.IncrementCounter(RegistryHelper.eCounterType.InsertedLyricsByUser);
@@ -76,7 +76,7 @@ namespace CynoTia
             {
                 System.Xml.XmlDocument xmlDoc = XMLUtils.GetLyricsRequestXml(this.songName, this.songArtist, this.songAlbum, this.SongNumber,
                     this.SongYear, code, this.TrackCount, this.DiscNumber, this.DiscCount, this.lyricsOrChords, this.Genre, this.Rating, this.PlayCount);
-                LyricsXpertConstants.ls.UpdateChordsSec(xmlDoc);
+                LyricsXpertConstants.lyricsService.UpdateChordsSec(xmlDoc);
                 // Counted only when the chords upload call returned without an exception.
                 RegistryHelper.IncrementCounter(RegistryHelper.eCounterType.InsertedChordsByUser);
             }
