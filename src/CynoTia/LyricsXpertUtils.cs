@@ -15,18 +15,16 @@ namespace CynoTia
         {
             try
             {
-                int formWidth, fwsPoints, cpt, lpt;
+                int spaceLeft, rightX, spaceRight;
                 Point pt = formNearWhich.Location;
-                fwsPoints = pt.X + formNearWhich.Width + 5;
-                pt = formNearWhich.Location;
-                formWidth = pt.X - 5;
-                cpt = formWidth;
-                lpt = Screen.PrimaryScreen.Bounds.Width - fwsPoints;
-                if (cpt > lpt || formNew.Width < cpt)
+                rightX = pt.X + formNearWhich.Width + 5;
+                spaceLeft = pt.X - 5;
+                spaceRight = Screen.PrimaryScreen.Bounds.Width - rightX;
+                if (spaceLeft > spaceRight || formNew.Width < spaceLeft)
                 {   formNew.Location = new Point(formNearWhich.Location.X - formNew.Width - 5, formNearWhich.Location.Y);
                 }
-                else if (cpt <= lpt)
-                {   formNew.Location = new Point(fwsPoints, formNearWhich.Location.Y); }
+                else if (spaceLeft <= spaceRight)
+                {   formNew.Location = new Point(rightX, formNearWhich.Location.Y); }
             }
             catch (Exception)
             {
