@@ -45,17 +45,17 @@ namespace CynoTia
                     if (i_Bitmap.GetPixel(j, i) != backgroundColor)
                     {
                         rectStartX = j;
-                        int tempJ = j;
-                        for (tempJ = rectStartX; tempJ < i_Bitmap.Width; tempJ++)
+                        int rectEndX;
+                        for (rectEndX = rectStartX; rectEndX < i_Bitmap.Width; rectEndX++)
                         {
-                            if (i_Bitmap.GetPixel(tempJ, i) == backgroundColor)
+                            if (i_Bitmap.GetPixel(rectEndX, i) == backgroundColor)
                             { break; }
                         }
                         // Each run of other pixels in a row becomes a rectangle one pixel high.
                         // For example, pixels 3 to 7 give x = 3, width 5. The loop then skips
-                        // tempJ, which is already known to be background.
-                        gp.AddRectangle(new Rectangle(rectStartX, i, tempJ - rectStartX, 1));
-                        j = tempJ;
+                        // rectEndX, which is already known to be background.
+                        gp.AddRectangle(new Rectangle(rectStartX, i, rectEndX - rectStartX, 1));
+                        j = rectEndX;
                     }
                 }
             }
