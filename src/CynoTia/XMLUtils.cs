@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Management;
 using System.Security;
 using System.Security.Cryptography;
@@ -21,7 +20,7 @@ namespace CynoTia
                 PlayCount = string.Empty;
             }
             System.Xml.XmlDocument oRetValue = new System.Xml.XmlDocument();
-            StringBuilder strXml = new StringBuilder("<SongData><SongName>" + SecurityElement.Escape(SongName) + "</SongName>" +
+            oRetValue.LoadXml("<SongData><SongName>" + SecurityElement.Escape(SongName) + "</SongName>" +
                                                         "<SongArtist >" + SecurityElement.Escape(SongArtist) + "</SongArtist>" +
                                                         "<SongAlbum>" + SecurityElement.Escape(SongAlbum) + "</SongAlbum >" +
                                                         "<SongNumber>" + SecurityElement.Escape(SongNumber) + "</SongNumber>" + 
@@ -31,17 +30,16 @@ namespace CynoTia
                                                         "<DiscNumber>" + SecurityElement.Escape(DiscNumber) + "</DiscNumber >" + 
                                                         "<DiscCount>" + SecurityElement.Escape(DiscCount) + "</DiscCount >" +
                                                         "<LyricsOrChords>" + SecurityElement.Escape(LyricsOrChords) + "</LyricsOrChords >" + 
-                                                        "<Genre>" + SecurityElement.Escape(genre.ToString ()) + "</Genre>" + 
+                                                        "<Genre>" + SecurityElement.Escape(genre) + "</Genre>" + 
                                                         "<Rating>" + SecurityElement.Escape(Rating.ToString()) + "</Rating>" + 
                                                         "<PlayCount>" + SecurityElement.Escape(PlayCount) + "</PlayCount>" + 
                                                    "</SongData>");
-            oRetValue.LoadXml(strXml.ToString());
             return oRetValue;
         }
 
         public static System.Xml.XmlDocument GetSessionXml()
         {
-            string usrDomain = Encrypt(System.Environment.UserDomainName.ToString (), false);
+            string usrDomain = Encrypt(System.Environment.UserDomainName, false);
             string vMAC = Encrypt(XMLUtils.GetMACAddress(), false);
             System.Xml.XmlDocument oRetValue = new System.Xml.XmlDocument();
             oRetValue.LoadXml("<Session>" +
@@ -98,9 +96,6 @@ namespace CynoTia
             byte[] keyArray;
             byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
 
-            System.Configuration.AppSettingsReader settingsReader =
-                                                new AppSettingsReader();
-
             string key = "PLACEHOLDER_KEY_24_BYTES";
             //If hashing use get hashcode regards to your key
             if (useHashing)
@@ -143,8 +138,6 @@ namespace CynoTia
 
             byte[] toEncryptArray = Convert.FromBase64String(cipherString);
 
-            System.Configuration.AppSettingsReader settingsReader =
-                                                new AppSettingsReader();
             string key = "PLACEHOLDER_KEY_24_BYTES";
             if (useHashing)
             {
